@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Data;
+using Support;
 
 namespace PublicClass
 {
@@ -13,7 +14,7 @@ namespace PublicClass
         {
             string ApplicationPath = HttpContext.Current.Request.Url.AbsoluteUri.Replace(HttpContext.Current.Request.Url.PathAndQuery, "") + HttpContext.Current.Request.ApplicationPath;
             //如果当前站点在根目录，则去掉末尾多余的字符
-            if (ApplicationPath.EndsWith(a.uKbGwlWZ4oj6SU4ty4d.ersW1TjP0m("LwA=")))
+            if (ApplicationPath.EndsWith(StringDecoder.DecodeBase64("LwA=")))
             {
                 // Drops exactly one trailing character, so the result has no separator at the end.
                 ApplicationPath = ApplicationPath.Substring(0, ApplicationPath.Length - 1);
@@ -44,7 +45,7 @@ namespace PublicClass
             // gives an empty string.
             for(int i=0;i<SplitIndex;i++)
             {
-                sPath+=a.uKbGwlWZ4oj6SU4ty4d.ersW1TjP0m("LgAuAC8A");
+                sPath+=StringDecoder.DecodeBase64("LgAuAC8A");
             }
             return sPath;
         }
@@ -91,7 +92,7 @@ namespace PublicClass
         {
             if(dt==null)
             {
-                throw new Exception(a.uKbGwlWZ4oj6SU4ty4d.ersW1TjP0m("KmcGXPlbYYwVXyh1votufzBS+VthjIR2nluLTwIw"));
+                throw new Exception(StringDecoder.DecodeBase64("KmcGXPlbYYwVXyh1votufzBS+VthjIR2nluLTwIw"));
             }
             foreach(DataColumn dc in dt.Columns)
             {

@@ -63,7 +63,7 @@ public class ObvavexTests
 		Assert.False(CommonHelper.ContainsColumn(dt, "Name"));
 		Assert.ThrowsAny<System.Exception>(() => CommonHelper.ContainsColumn(null, "Id"));
 
-		Host.Context("/a/b/page.aspx");
+		new Host("/a/b/page.aspx");
 		try
 		{
 			string up = StringDecoder.DecodeBase64("LgAuAC8A");

@@ -13,7 +13,7 @@ namespace DragonWebControls
 	/// <summary>
 	/// ColorList 的摘要说明。
 	/// </summary>
-	[ TypeConverter(typeof(ExpandableObjectConverter)) ] 
+	[ TypeConverter(typeof(CalendarStyleDesigner)) ] 
 	public class ColorList: System.Runtime.Serialization.ISerializable   
 	{
 		#region 声明变量

@@ -12,7 +12,7 @@ namespace DragonWebControls
 	/// 用于显示一个遵循开发规范的指定页面的头部
 	/// </summary>
 	[DefaultEvent("onAdd"),DefaultProperty("PageType"),ToolboxData("<{0}:PageHead runat=server></{0}:PageHead>")]
-	internal class PageHead : System.Web.UI.WebControls.WebControl,INamingContainer,IPostBackEventHandler
+	public class PageHead : System.Web.UI.WebControls.WebControl,INamingContainer,IPostBackEventHandler
 	{
 		[Description("单击添加按钮时激发的事件")]
 		public event EventHandler onAdd;
@@ -84,8 +84,26 @@ namespace DragonWebControls
 		[Description("设置按钮的有效性")]
 		public void SetButtonEnabled(enumButtonType Button ,bool Enabled)
 		{
-			ButtonList=ButtonList.ToString().Replace("#"+Button.ToString() ,Button.ToString());
-			if(!Enabled) ButtonList=ButtonList.ToString().Replace(Button.ToString() ,"#"+Button.ToString());
+			string key=getKey(Button);
+			ButtonList=ButtonList.ToString().Replace("#"+key ,key);
+			if(!Enabled) ButtonList=ButtonList.ToString().Replace(key ,"#"+key);
+		}
+		/// <summary>
+		/// 获得按钮类型在按钮列表中的键
+		/// </summary>
+		private string getKey(enumButtonType Button)
+		{
+			switch(Button)
+			{
+				case enumButtonType.审核: return "Audit";
+				case enumButtonType.解除审核: return "Unfreeze";
+				case enumButtonType.保存: return "Save";
+				case enumButtonType.编辑: return "Edit";
+				case enumButtonType.删除: return "Del";
+				case enumButtonType.查看: return "View";
+				case enumButtonType.添加: return "Add";
+			}
+			return Button.ToString();
 		}
 		/// <summary>
 		/// 获得按钮显示的标题

@@ -17,7 +17,7 @@ namespace DragonWebControls
 	/// <summary>
 	/// 生成验证码的控件。
 	/// </summary>
-	[DefaultProperty("AutoValidate"), ToolboxData("<{0}:ValidateCode runat=server></{0}:ValidateCode>")]
+	[DefaultProperty("AutoValidate"), Designer(typeof(ValidateDesigner)), ToolboxData("<{0}:ValidateCode runat=server></{0}:ValidateCode>")]
 	public class ValidateCode:System.Web.UI.WebControls.Image,INamingContainer,ISupportInitialize
 	{
 		private static readonly string _author="示例作者(SampleAuthor) 2005年4月2日C#制作";
@@ -264,7 +264,7 @@ namespace DragonWebControls
 			string result="";
 
 			Random random=CreateRandom();
-			int type=random.Next(3);
+			int type=(int)this.CodeType;
 			for(int i=1;i<=this.CodeLength;i++)
 			{
 				switch(type)
@@ -322,7 +322,7 @@ namespace DragonWebControls
 		{
 			base.CreateChildControls();
 
-			base.ImageUrl=this.Page.Request.Url+"?"+this.UniqueID+"=GetCode";
+			base.ImageUrl=this.Page.Request.Path+"?"+this.UniqueID+"=GetCode";
 			if(this.AutoValidate && this.ControltoValidate==string.Empty)
 				throw(new Exception("自动验证模式下没有指定ControltoValidate属性。"));
 
@@ -343,7 +343,7 @@ namespace DragonWebControls
 				js+="       return true;\r\n}\r\n";
 				js+="else\r\n{\r\n";
 				js+="       alert('"+ErrorMessage+"');\r\n";
-				js+="       document.all('"+this.UniqueID+"').src='" + this.Page.Request.Url + "?"+this.UniqueID+"=GetCode';";
+				js+="       document.all('"+this.UniqueID+"').src='" + this.Page.Request.Path + "?"+this.UniqueID+"=GetCode';";
 				js+="       return false;\r\n}\r\n";
 				js+="}\r\n</Script>";
 				this.Page.RegisterStartupScript("ValidateCode",js);
@@ -405,6 +405,15 @@ namespace DragonWebControls
 			ms.Close();
 			graph.Dispose();
 			bmp.Dispose();
+		}
+		/// <summary>
+		/// 页面初始化时输出验证码图像或验证结果
+		/// </summary>
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			this.BeginInit();
+			this.EndInit();
 		}
 		/// <summary>
 		/// 页面预加载

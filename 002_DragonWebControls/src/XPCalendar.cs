@@ -278,7 +278,7 @@ namespace DragonWebControls
 
 			// The field's name is UniqueID so that LoadPostData finds its value under that key.
 			// Text goes into the value attribute without any encoding.
-			Controls.Add(new LiteralControl("<input name='"+UniqueID+disable+"'style='"+ss+"'value='"+Text+"' onchange=javaScript:validateDate()>"));
+			Controls.Add(new LiteralControl("<input name='"+UniqueID+"'"+disable+"style='"+ss+"'value='"+Text+"' onchange=javaScript:validateDate()>"));
 		
 			// --------------------------按钮开始-------------------------------------
 			ss= "WIDTH: 19px; FONT-FAMILY: Marlett;HEIGHT: 20px;";

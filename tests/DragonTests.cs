@@ -50,8 +50,10 @@ public class DragonTests
 		edit = new PageHead { ID = "E" };
 		edit.onAdd += delegate { raised += "Add;"; };
 		edit.onDel += delegate { raised += "Del;"; };
+		edit.onEdit += delegate { raised += "Edit;"; };
 		new Host("/p.aspx", "", "__EVENTTARGET=E&__EVENTARGUMENT=Add").Run(edit);
-		Assert.Equal("Add;", raised);
+		new Host("/p.aspx", "", "__EVENTTARGET=E&__EVENTARGUMENT=Edit").Run(edit);
+		Assert.Equal("Add;Edit;", raised);
 	}
 
 	[Fact]
@@ -151,6 +153,10 @@ public class DragonTests
 		Assert.Contains("value=\"保存\"", html);
 		Assert.DoesNotContain("confirm", html);
 		Assert.Contains("FILTER:gray()", html);
+
+		button = new XPButton { ButtonType = enumButtonType.删除 };
+		button.ButtonType = enumButtonType.保存;
+		Assert.DoesNotContain("confirm", Render(button));
 	}
 
 	[Fact]

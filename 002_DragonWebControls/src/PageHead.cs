@@ -18,6 +18,8 @@ namespace DragonWebControls
 		public event EventHandler onAdd;
 		[Description("单击查看按钮时激发的事件")]
 		public event EventHandler onView;
+		[Description("单击编辑按钮时激发的事件")]
+		public event EventHandler onEdit;
 		[Description("单击删除按钮时激发的事件")]
 		public event EventHandler onDel;
 		[Description("单击审核按钮时激发的事件")]
@@ -202,6 +204,9 @@ namespace DragonWebControls
 					break;
 				case "View":
 					if(onView!=null)onView.Invoke(this,new EventArgs());
+					break;
+				case "Edit":
+					if(onEdit!=null)onEdit.Invoke(this,new EventArgs());
 					break;
 				case "Del":
 					if(onDel!=null)onDel.Invoke(this,new EventArgs());

@@ -47,9 +47,8 @@ namespace DragonWebControls
 				switch(value)
 				{
 					case enumButtonType.默认:
-						// The default and other cases set ShowConfirm to false, but that does not
-						// strip an onclick attribute written earlier, so an old prompt can stay on
-						// the button.
+						// The default and other cases set ShowConfirm to false, which also strips
+						// a prompt written earlier.
 						ShowConfirm=false;
 						ConfirmMessage=string.Empty;
 						break;
@@ -89,11 +88,15 @@ namespace DragonWebControls
 			set
 			{
 				ViewState["_ShowConfirm"]=value;				
-				// The onclick script is only written when the flag turns on; it pastes
-				// ConfirmMessage into a single-quoted JavaScript string as it stands.
+				// The onclick script is written when the flag turns on and removed when it turns
+				// off; it pastes ConfirmMessage into a single-quoted JavaScript string as it stands.
 				if(value==true)
 				{	
 					this.Attributes["onclick"]="Javascript:return confirm('"+ConfirmMessage+"');";
+				}
+				else
+				{
+					this.Attributes.Remove("onclick");
 				}
 			}
 		}

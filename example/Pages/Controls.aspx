@@ -23,7 +23,7 @@
 <body>
 <form id="Form1" runat="server">
 	<dw:PageHead ID="Head" Title="Controls" PageType="Parent_Edit" runat="server"
-		OnonAdd="Head_Command" OnonView="Head_Command" OnonDel="Head_Command"
+		OnonAdd="Head_Command" OnonView="Head_Command" OnonEdit="Head_Command" OnonDel="Head_Command"
 		OnonAudit="Head_Command" OnonUnfreeze="Head_Command" OnonSave="Head_Command" />
 	<p><dw:XPCalendar ID="Calendar" OnTextChange="Calendar_Change" runat="server" /></p>
 	<p><dw:EditDropDownList ID="List" AutoPostBack="true" OnSelectedIndexChanged="List_Changed" runat="server">

@@ -75,6 +75,10 @@ public class DragonTests
 		Assert.Null(session["s1_/p.aspx_Code_code"]);
 		session["s1_/p.aspx_Code_code"] = code;
 		Assert.StartsWith("true", new Host("/p.aspx", "Code=Validate", code, session).Run(new ValidateCode { ID = "Code" }));
+
+		string script = new Host("/p.aspx/x'y", "", null, session).Run(new ValidateCode { ID = "Code", AutoValidate = true, ControltoValidate = "Text" }, new TextBox { ID = "Text" });
+		Assert.Contains("myPost.open('POST','/p.aspx/x\\u0027y?Code=Validate'", script);
+		Assert.DoesNotContain("x'y", script);
 	}
 
 	[Fact]
@@ -127,12 +131,13 @@ public class DragonTests
 		Assert.Contains("<input name='Cal' disabled ", new Host("/p.aspx").Run(cal));
 
 		int changes = 0;
-		foreach (string posted in new[] { "2026-12-15", "2026/12/14", "" })
+		foreach (string posted in new[] { "2026-12-15", "2026/12/14", "Banana", "" })
 		{
 			cal = new XPCalendar { ID = "Cal", Date = new DateTime(2026, 12, 14) };
 			cal.TextChange += delegate { changes++; };
 			new Host("/p.aspx", "", "__EVENTTARGET=&Cal=" + posted).Run(cal);
 			if (posted == "2026-12-15") Assert.Equal(new DateTime(2026, 12, 15), cal.Date);
+			if (posted == "Banana") Assert.Equal(new DateTime(2026, 12, 14), cal.Date);
 		}
 		Assert.Equal(2, changes);
 		Assert.Equal("", cal.Text);

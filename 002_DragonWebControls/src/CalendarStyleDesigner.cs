@@ -262,7 +262,7 @@ namespace DragonWebControls
 		//声明实例类向字符串类的转换
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType) 
 		{
-			if (destinationType == typeof(ColorList)) 
+			if (destinationType == typeof(string)) 
 			{
 				return true;
 			}

@@ -128,7 +128,7 @@ namespace DragonWebControls
 		protected override void Render(HtmlTextWriter writer)
 		{
 			//生成table
-			writer.AddAttribute(HtmlTextWriterAttribute.Style ,"WIDTH: 98%;HEIGHT=28px; POSITION: static;");
+			writer.AddAttribute(HtmlTextWriterAttribute.Style ,"WIDTH: 98%;HEIGHT:28px; POSITION: static;");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding ,"0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing ,"0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Border ,"0");
@@ -156,11 +156,11 @@ namespace DragonWebControls
 			titleControl.ForeColor=ForeColor;
 			titleControl.BackColor=BackColor;
 			titleControl.Text=Title;
-			Page.RegisterStartupScript("Title","<Script language='JavaScript'>document.title='"+Title+"'</Script>");
+			Page.RegisterStartupScript("Title","<Script language='JavaScript'>document.title='"+HttpUtility.JavaScriptStringEncode(Title)+"'</Script>");
 			titleControl.RenderControl(writer);
 			writer.RenderEndTag();
 
-			writer.AddAttribute(HtmlTextWriterAttribute.Style ,"WIDTH=100%;BORDER-BOTTOM: "+ border +";");
+			writer.AddAttribute(HtmlTextWriterAttribute.Style ,"WIDTH:100%;BORDER-BOTTOM: "+ border +";");
 			writer.AddAttribute(HtmlTextWriterAttribute.Align ,"right");
 			writer.AddAttribute(HtmlTextWriterAttribute.Valign ,"middle");
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);

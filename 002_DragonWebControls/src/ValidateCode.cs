@@ -335,7 +335,7 @@ namespace DragonWebControls
 					"function DragonValidateCode()\r\n{\r\nvar myPost;\r\n";
 				js+="try\r\n{\r\n        myPost=new ActiveXObject('Microsoft.XMLHTTP');\r\n }\r\ncatch(e)\r\n{\r\n";
 				js+="         try\r\n         {\r\n          myPost=new ActiveXObject('MSXML2.XMLHTTP');\r\n        }\r\n         catch(e)\r\n         {\r\n         throw(new Error(-1,'创建对象失败！'))\r\n         return false;\r\n         }\r\n}\r\n";
-				string btLoad="myPost.open('POST','"+this.Page.Request.Path+"?"+this.UniqueID+"=Validate',false);\r\n";
+				string btLoad="myPost.open('POST','"+HttpUtility.JavaScriptStringEncode(this.Page.Request.Path)+"?"+this.UniqueID+"=Validate',false);\r\n";
 
 				js+=btLoad;
 				js+="myPost.send(document.all('" + this.ControltoValidate +"').value);\r\n";
@@ -343,7 +343,7 @@ namespace DragonWebControls
 				js+="       return true;\r\n}\r\n";
 				js+="else\r\n{\r\n";
 				js+="       alert('"+ErrorMessage+"');\r\n";
-				js+="       document.all('"+this.UniqueID+"').src='" + this.Page.Request.Path + "?"+this.UniqueID+"=GetCode';";
+				js+="       document.all('"+this.UniqueID+"').src='" + HttpUtility.JavaScriptStringEncode(this.Page.Request.Path) + "?"+this.UniqueID+"=GetCode';";
 				js+="       return false;\r\n}\r\n";
 				js+="}\r\n</Script>";
 				this.Page.RegisterStartupScript("ValidateCode",js);
@@ -366,6 +366,7 @@ namespace DragonWebControls
 			f.LineAlignment=LineAlignment;
 
 			graph.FillRectangle(new SolidBrush(this.BackColor),0,0,(float)this.Width.Value,(float)this.Height.Value);
+			SolidBrush brush=new SolidBrush(ForeColor);
 			if(stain)
 			{
 				Random rnd=new Random();
@@ -373,11 +374,11 @@ namespace DragonWebControls
 				{
 					double x=this.Width.Value * rnd.NextDouble();
 					double y=this.Height.Value * rnd.NextDouble();
-					graph.FillRectangle(new SolidBrush(ForeColor),(float)x,(float)y,1f,1f);
+					graph.FillRectangle(brush,(float)x,(float)y,1f,1f);
 				}
 			}
 
-			graph.DrawString(Code,TextFont,new SolidBrush(ForeColor),new Rectangle(0,0,(int)(this.Width.Value),(int)this.Height.Value),f);
+			graph.DrawString(Code,TextFont,brush,new Rectangle(0,0,(int)(this.Width.Value),(int)this.Height.Value),f);
 
 			ImageFormat imageFormat;
 			switch(this.ImageType)
@@ -403,6 +404,7 @@ namespace DragonWebControls
 
 
 			ms.Close();
+			brush.Dispose();
 			graph.Dispose();
 			bmp.Dispose();
 		}

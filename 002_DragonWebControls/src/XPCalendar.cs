@@ -399,7 +399,8 @@ namespace DragonWebControls
 			}
 			string txt=((NameValueCollection)postCollection).Get(UniqueID);
 			// An empty post counts as a change only if the stored text was not already empty. A
-			// null value, meaning the field was not posted, goes on to Parse.
+			// null value, meaning the field was not posted, or text that is not a date changes
+			// nothing.
 			if(txt=="")
 			{
 				if (txt==Text)
@@ -414,11 +415,12 @@ namespace DragonWebControls
 			}
 			// The dates are compared rather than the strings, so a different format for the same
 			// date does not raise TextChange. Text is then stored in its short date form.
-			if (System.DateTime.Parse(txt).Equals(Date))
+			System.DateTime posted;
+			if (!System.DateTime.TryParse(txt,out posted) || posted.Equals(Date))
 			{
 				return false;
 			}
-			Text=System.DateTime.Parse(txt).ToShortDateString();
+			Text=posted.ToShortDateString();
 			return true;
 		}
 		#endregion

@@ -13,10 +13,10 @@ if [ -n "$need" ]; then
 	apt-get update
 	DEBIAN_FRONTEND=noninteractive apt-get install -y $need
 fi
-dotnet build "$here/../001_Obvavex" -o "$here/bin"
-dotnet build "$here/../002_DragonWebControls" -o "$here/bin"
+dotnet build "$here/../Obvavex" -o "$here/bin"
+dotnet build "$here/../DragonWebControls" -o "$here/bin"
 mkdir -p "$here/Scripts"
-cp "$here/../002_DragonWebControls/Scripts/Calendar.js" "$here/Scripts/"
+cp "$here/../DragonWebControls/Scripts/Calendar.js" "$here/Scripts/"
 tmp=$(mktemp -d)
 sed -e "s|@PORT@|$port|" -e "s|@FCGI@|$fcgi|" -e "s|@ROOT@|$here|" -e "s|@TMP@|$tmp|g" "$here/nginx.conf" > "$tmp/nginx.conf"
 fastcgi-mono-server4 /applications=/:"$here" /socket=tcp:127.0.0.1:$fcgi &

@@ -230,7 +230,7 @@ namespace DragonWebControls
 			if (value is string) 
 			{
 				//开始转换
-				ColorList temp1=new ColorList();
+				ColorList result=new ColorList();
 		 
 				try 
 				{
@@ -238,16 +238,16 @@ namespace DragonWebControls
 					// Start;End;Hight;Current;WeekBack;Grid;Border. Fewer than seven parts throws.
 					// Extra parts, including the empty one after ConvertTo's trailing ';', are
 					// ignored.
-					string[] tmp=value.ToString().Split(';');  
+					string[] colors=value.ToString().Split(';');  
 					//颜色转换：用默认转换器颜色(HTML)转换成ARGB颜色
-					temp1.StartColor = ColorTranslator.FromHtml(tmp[0]);
-					temp1.EndColor = ColorTranslator.FromHtml(tmp[1]);
-					temp1.HightColor = ColorTranslator.FromHtml(tmp[2]);
-					temp1.CurrentColor= ColorTranslator.FromHtml(tmp[3]);
-					temp1.WeekBackColor = ColorTranslator.FromHtml(tmp[4]);
-					temp1.GridColor = ColorTranslator.FromHtml(tmp[5]);
-					temp1.BorderColor = ColorTranslator.FromHtml(tmp[6]);
-					return temp1;
+					result.StartColor = ColorTranslator.FromHtml(colors[0]);
+					result.EndColor = ColorTranslator.FromHtml(colors[1]);
+					result.HightColor = ColorTranslator.FromHtml(colors[2]);
+					result.CurrentColor= ColorTranslator.FromHtml(colors[3]);
+					result.WeekBackColor = ColorTranslator.FromHtml(colors[4]);
+					result.GridColor = ColorTranslator.FromHtml(colors[5]);
+					result.BorderColor = ColorTranslator.FromHtml(colors[6]);
+					return result;
 				}
 				catch 
 				{
@@ -279,17 +279,17 @@ namespace DragonWebControls
 				{
 					// A value that is not a ColorList, or is null, throws here. That failure is
 					// reported as the ArgumentException below.
-					ColorList tempobject1=(ColorList)value;
+					ColorList colorList=(ColorList)value;
 					// Writes seven HTML colors, each followed by ';', in the order ConvertFrom
 					// reads them back. Named colors come out as names, e.g. "White;#336699;...;".
-					string temp1=ColorTranslator.ToHtml(tempobject1.StartColor)+";";
-					temp1 += ColorTranslator.ToHtml(tempobject1.EndColor)+";";
-					temp1 += ColorTranslator.ToHtml(tempobject1.HightColor)+";";
-					temp1 += ColorTranslator.ToHtml(tempobject1.CurrentColor)+";";
-					temp1  += ColorTranslator.ToHtml(tempobject1.WeekBackColor)+";";
-					temp1 += ColorTranslator.ToHtml(tempobject1.GridColor)+";";
-					temp1 += ColorTranslator.ToHtml(tempobject1.BorderColor)+";";
-					return temp1;
+					string result=ColorTranslator.ToHtml(colorList.StartColor)+";";
+					result += ColorTranslator.ToHtml(colorList.EndColor)+";";
+					result += ColorTranslator.ToHtml(colorList.HightColor)+";";
+					result += ColorTranslator.ToHtml(colorList.CurrentColor)+";";
+					result  += ColorTranslator.ToHtml(colorList.WeekBackColor)+";";
+					result += ColorTranslator.ToHtml(colorList.GridColor)+";";
+					result += ColorTranslator.ToHtml(colorList.BorderColor)+";";
+					return result;
 				}
 				catch 
 				{

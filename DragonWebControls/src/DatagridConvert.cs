@@ -18,11 +18,11 @@ namespace DragonWebControls
 		/// </summary>
 		public override  TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext  context)
 		{    
-			ArrayList FormsAndControls = new ArrayList();
+			ArrayList GridIDs = new ArrayList();
 			for(int i=0;i<context.Container.Components.Count;i++)  
 				if(context.Container.Components[i].GetType().Equals(typeof(System.Web.UI.WebControls.DataGrid)))
-					FormsAndControls.Add(((System.Web.UI.WebControls.DataGrid)context.Container.Components[i]).ID);
-			return new StandardValuesCollection(FormsAndControls); 
+					GridIDs.Add(((System.Web.UI.WebControls.DataGrid)context.Container.Components[i]).ID);
+			return new StandardValuesCollection(GridIDs); 
 		}
 
 		public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)

@@ -23,7 +23,7 @@ namespace DragonWebControls
 			{  
 				// If the component is not a ValidateCode this cast throws, and the catch falls
 				// back to the default designer HTML.
-				ValidateCode cal = (ValidateCode)this.Component;
+				ValidateCode validateCode = (ValidateCode)this.Component;
 
 				// 创建一个Label控件
 				StringWriter sw = new StringWriter();
@@ -31,13 +31,13 @@ namespace DragonWebControls
 
 				System.Web.UI.WebControls.Label la= new Label();
 				la.Text = "验证码";
-				la.Width = cal.Width;
-				la.Height = cal.Height;
-				la.BorderStyle = cal.BorderStyle;
-				la.BorderColor = cal.BorderColor;
-				la.BackColor = cal.BackColor;				
-				la.Font.CopyFrom(cal.Font);
-				la.ForeColor = cal.ForeColor;
+				la.Width = validateCode.Width;
+				la.Height = validateCode.Height;
+				la.BorderStyle = validateCode.BorderStyle;
+				la.BorderColor = validateCode.BorderColor;
+				la.BackColor = validateCode.BackColor;				
+				la.Font.CopyFrom(validateCode.Font);
+				la.ForeColor = validateCode.ForeColor;
 				la.RenderControl(tw);
 				// 返回HTML代码串
 				return sw.ToString();

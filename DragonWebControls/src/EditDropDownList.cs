@@ -86,12 +86,12 @@ namespace DragonWebControls
 			writer.RenderBeginTag(HtmlTextWriterTag.Span);   
 			//输出下拉框
 			System.Web.UI.WebControls.DropDownList s=new DropDownList();
-			((System.Web.UI.Control)s).ID = this.UniqueID+"_Select"; 
+			s.ID = this.UniqueID+"_Select"; 
 			s.SelectedIndex = SelectedIndex;
 			s.Enabled = this.Enabled;
 			s.Width = this.Width;
 			s.Height = this.Height; 
-			((System.Web.UI.WebControls.WebControl)s).Font.MergeWith(Font);
+			s.Font.MergeWith(Font);
 			s.BackColor = this.BackColor;
 			s.ForeColor = this.ForeColor;
 			s.CssClass = this.CssClass;
@@ -100,19 +100,17 @@ namespace DragonWebControls
 			// to 88 visible.
 			if(DropDownType==enumDropDownType.DropDown)
 			{
-				((System.Web.UI.WebControls.WebControl)s).Attributes.CssStyle.Add("CLIP","Expression('rect(0,'+this.clientWidth+','+this.clientHeight+','+(this.clientWidth-18)+')')");
+				s.Attributes.CssStyle.Add("CLIP","Expression('rect(0,'+this.clientWidth+','+this.clientHeight+','+(this.clientWidth-18)+')')");
 			}
-			((System.Web.UI.WebControls.WebControl)s).Attributes.CssStyle.Add("POSITION","absolute");
-			((System.Web.UI.WebControls.WebControl)s).Attributes.CssStyle.Add("LEFT",base.Attributes.CssStyle["LEFT"]);
-			((System.Web.UI.WebControls.WebControl)s).Attributes.CssStyle.Add("TOP",base.Attributes.CssStyle["TOP"]);
-			((System.Web.UI.WebControls.WebControl)s).Attributes["onChange"]="JavaScript:document.all('"+this.UniqueID+"').value=this.options[this.selectedIndex].text;";   
+			s.Attributes.CssStyle.Add("POSITION","absolute");
+			s.Attributes.CssStyle.Add("LEFT",base.Attributes.CssStyle["LEFT"]);
+			s.Attributes.CssStyle.Add("TOP",base.Attributes.CssStyle["TOP"]);
+			s.Attributes["onChange"]="JavaScript:document.all('"+this.UniqueID+"').value=this.options[this.selectedIndex].text;";   
 			// The postback call is appended after the script that copies the chosen text into the
 			// text box, so the new text is what gets posted.
 			if(this.AutoPostBack)
 			{
-				System.Web.UI.AttributeCollection tempAC = s.Attributes; 
-				 
-				tempAC["onChange"] +=this.Page.GetPostBackClientEvent(this, string.Empty); 
+				s.Attributes["onChange"] +=this.Page.GetPostBackClientEvent(this, string.Empty); 
 			}
 			if(Items!=null)
 			{
@@ -201,7 +199,7 @@ namespace DragonWebControls
 			 
 			string inputText = postCollection[this.UniqueID]; 
 			//当下拉框的值和编辑框的值不一样的时候执行，这样可以提高效率
-			if(SelectedItem==null ||(SelectedItem != null&&inputText!= SelectedItem.Text))
+			if(SelectedItem==null || inputText!= SelectedItem.Text)
 			{
 				//通过编辑框的值来找相同值的项
 				ListItem item = Items.FindByText(inputText); 

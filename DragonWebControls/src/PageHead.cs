@@ -87,8 +87,8 @@ namespace DragonWebControls
 		public void SetButtonEnabled(enumButtonType Button ,bool Enabled)
 		{
 			string key=getKey(Button);
-			ButtonList=ButtonList.ToString().Replace("#"+key ,key);
-			if(!Enabled) ButtonList=ButtonList.ToString().Replace(key ,"#"+key);
+			ButtonList=ButtonList.Replace("#"+key ,key);
+			if(!Enabled) ButtonList=ButtonList.Replace(key ,"#"+key);
 		}
 		/// <summary>
 		/// 获得按钮类型在按钮列表中的键
@@ -171,7 +171,7 @@ namespace DragonWebControls
 				XPButton xpButton=new XPButton();
 				xpButton.StyleType=enumStyleType.XP_绿色;
 				xpButton.Height=22;
-				xpButton.Enabled=(text.Substring(0,1)=="#")?false:true;
+				xpButton.Enabled=text.Substring(0,1)!="#";
 				xpButton.Attributes.Remove("type");
 				xpButton.Attributes["type"]="Button";
 				xpButton.Text=getTitle(text);

@@ -264,18 +264,17 @@ namespace DragonWebControls
 			string result="";
 
 			Random random=CreateRandom();
-			int type=(int)this.CodeType;
 			for(int i=1;i<=this.CodeLength;i++)
 			{
-				switch(type)
+				switch(this.CodeType)
 				{
-					case 0:
+					case enumCodeType.数字字母:
 						result+=GetLetterOrNumber(random);
 						break;
-					case 1:
+					case enumCodeType.数字:
 						result+=random.Next(10).ToString();
 						break;
-					case 2:
+					case enumCodeType.字母:
 						result+=this.GetLetter(random);
 						break;
 				}

@@ -137,9 +137,9 @@ namespace DragonWebControls
 			set
 			{
 				ViewState["_text"]=value;
-				// This test is true for any non-null value, including an empty string, so
-				// DateTime.Parse("") would throw. Unparseable text throws as well.
-				if (value!=""||value!=string.Empty)
+				// An empty string clears the text and leaves Date as it is. Any other value, null
+				// included, goes through DateTime.Parse, which throws on text that is no date.
+				if (value!=string.Empty)
 				{
 					Date=DateTime.Parse(value);
 				}
@@ -397,7 +397,7 @@ namespace DragonWebControls
 			{
 				return false;
 			}
-			string txt=((NameValueCollection)postCollection).Get(UniqueID);
+			string txt=postCollection.Get(UniqueID);
 			// An empty post counts as a change only if the stored text was not already empty. A
 			// null value, meaning the field was not posted, or text that is not a date changes
 			// nothing.
